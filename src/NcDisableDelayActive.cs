@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class has no members, so the component does nothing by itself.
+/// </summary>
+public class NcDisableDelayActive : MonoBehaviour
+{
+}
