@@ -325,6 +325,7 @@ public class FhCurveAnimation : FhEffect
         {
             if (!_isLocalPosition)
             {
+                _originalPosition = _transform.position;
                 if (!_hasPosAnimationX)
                     _targetPosition.x = _originalPosition.x;
                 if (!_hasPosAnimationY)

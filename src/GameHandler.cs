@@ -91,6 +91,11 @@ public class GameHandler : MonoBehaviour
     {
         _matchInProgress = true;
         _matchCountTotal++;
+
+        if (onMatchStart != null)
+        {
+            onMatchStart();
+        }
         
         _currentDifficultyLevel = StartingDifficulty; 
         _currentScore = 0;

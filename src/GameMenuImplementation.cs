@@ -1,5 +1,6 @@
 using DarkTonic.MasterAudio;
 using SelleTor.Sound;
+using SelleTor.Tutorial;
 using System.Collections;
 using UnityEngine;
 
@@ -20,12 +21,16 @@ public class GameMenuImplementation : MenuImplementation
 		// Removed again in OnDisable so the handlers are never added twice.
 		GameHandler.Instance.onMatchEnd += SetMenuVolume;
 		GameHandler.Instance.onMatchStart += SetGameVolume;
+		TutorialHandler.Instance.onTutorialStarted += StartTutorial;
+		TutorialHandler.Instance.onTutorialEnded += EndTutorial;
 	}
 	protected override void OnDisable()
 	{
 		base.OnDisable();
 		GameHandler.Instance.onMatchEnd -= SetMenuVolume;
 		GameHandler.Instance.onMatchStart -= SetGameVolume;
+		TutorialHandler.Instance.onTutorialStarted -= StartTutorial;
+		TutorialHandler.Instance.onTutorialEnded -= EndTutorial;
 	}
 	public IEnumerator SetInitialVolume()
 	{

@@ -27,9 +27,9 @@ namespace SelleTor.Rating
 				return;
 			}
 			_rateMatchCounter++;
-			// Prompts once after FirstRateRequestRequiredMatches matches, then at every tenth;
-			// with 2, that is matches 2, 10, 20.
-			if ((_rateMatchCounter >= FirstRateRequestRequiredMatches && !_firstRequestMade) || _rateMatchCounter % 10 == 0)
+			// Prompts once after FirstRateRequestRequiredMatches matches, then every
+			// RateRequestMatchInterval matches; with 2 and 10, that is matches 2, 10, 20.
+			if ((_rateMatchCounter >= FirstRateRequestRequiredMatches && !_firstRequestMade) || _rateMatchCounter % RateRequestMatchInterval == 0)
 			{
 				_firstRequestMade = true;
 				RateButton();
