@@ -77,6 +77,7 @@ public class FhCurveAnimation : FhEffect
     protected bool _isScaleMultiplier;
 
     private string[] _colorProperties;
+    private string[] _floatProperties;
 
     readonly string[] _possibleColorProperties = new string[] { "_Color", "_TintColor", "_EmisColor", };
 
@@ -389,7 +390,7 @@ public class FhCurveAnimation : FhEffect
                     for (byte ma = 0; ma < renderers[a].materials.Length; ma++)
                         _materials.Add(renderers[a].materials[ma]);
                 }
-                _colorProperties = new string[_materials.Count];
+                if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MaterialColor) _colorProperties = new string[_materials.Count]; else _floatProperties = new string[_materials.Count];
                 for (byte a = 0; a < _materials.Count; a++)
                 {
                     if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MaterialColor)
@@ -409,7 +410,7 @@ public class FhCurveAnimation : FhEffect
                         {
                             if (_materials[a].HasProperty(_possibleMaterialProperties[mp]))
                             {
-                                _colorProperties[a] = _possibleMaterialProperties[mp];
+                                _floatProperties[a] = _possibleMaterialProperties[mp];
                                 break;
                             }
                         }
@@ -427,7 +428,7 @@ public class FhCurveAnimation : FhEffect
                         _materials.Add(_renderer.materials[ma]);
                     }
                 }
-                _colorProperties = new string[_materials.Count];
+                if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MaterialColor) _colorProperties = new string[_materials.Count]; else _floatProperties = new string[_materials.Count];
                 for (byte a = 0; a < _materials.Count; a++)
                 {
                     if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MaterialColor)
@@ -447,7 +448,7 @@ public class FhCurveAnimation : FhEffect
                         {
                             if (_materials[a].HasProperty(_possibleMaterialProperties[mp]))
                             {
-                                _colorProperties[a] = _possibleMaterialProperties[mp];
+                                _floatProperties[a] = _possibleMaterialProperties[mp];
                                 break;
                             }
                         }
@@ -720,7 +721,7 @@ public class FhCurveAnimation : FhEffect
                 {
                     for (byte a = 0; a < _materials.Count; a++)
                     {
-                        _materials[a].SetFloat(_colorProperties[a], FadeInOut ? strength * (1 - _fadeStrength) : strength);
+                        _materials[a].SetFloat(_floatProperties[a], FadeInOut ? strength * (1 - _fadeStrength) : strength);
                     }
                 }
             }

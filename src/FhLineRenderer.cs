@@ -59,6 +59,7 @@ public class FhLineRenderer : FhEffect
     {
         base.FadeOut();
         _lineRenderer.enabled = false;
+        gameObject.SetActive(false);
     }
 
     void Update()

@@ -104,6 +104,7 @@ public class FhPositionAnimation : FhEffectHandler
         //Cache original position. This value should be updated when we change stage, in case the object is moving. 
         //Otherwise, the object position animation will return to the incorrect position
         _currentOriginalPosition = Local ? _transform.localPosition : _transform.position;
+        _currentTargetPosition = _currentOriginalPosition;
 
         if (!Stages[_currentStage]._hasPosAnimationX)
             Stages[_currentStage]._targetPosition.x = _currentOriginalPosition.x;

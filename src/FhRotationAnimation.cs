@@ -98,6 +98,7 @@ public class FhRotationAnimation : FhEffectHandler
 		// previous one ended. Angles read back from the transform lie in [0, 360).
 		if( Local ) { _currentOriginalAngles = _transform.localEulerAngles; }
 		else { _currentOriginalAngles = _transform.eulerAngles; }
+		_currentTargetAngles = _currentOriginalAngles;
 		
 		// An axis with no curve gets its start angle as its target, so a lerp on it holds still.
 		if(!Stages[_currentStage]._hasAngleAnimationX) { Stages[_currentStage]._targetAngles.x = _currentOriginalAngles.x; }

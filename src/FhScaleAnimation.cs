@@ -89,6 +89,7 @@ public class FhScaleAnimation : FhEffectHandler
 		
 		// The start scale is captured at stage entry, so stages chain from the previous result.
 		_currentOriginalScale = _transform.localScale;
+		_currentTargetScale = _currentOriginalScale;
 		
 		// An axis with no curve holds still. It gets a factor of 1 in multiplier mode, or its
 		// start value otherwise.

@@ -30,7 +30,8 @@ public class GFXRepeater : MonoBehaviour
         }
 
         // Restarting resets the cycle, so the next play comes a full TimeToRepeat after the
-        // interrupt. playLoop keeps its value.
+        // interrupt.
+        playLoop = true;
         StopAllCoroutines();
         StartCoroutine(Repeat(TimeToRepeat));
     }

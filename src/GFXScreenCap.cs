@@ -17,6 +17,7 @@ public class GFXScreenCap : MonoBehaviour
         if (convertFromAnimationToRegularTime)
         {
             timeToCapture = GFXUtil.ConvertAnimationToRegularTime(timeToCapture);
+            convertFromAnimationToRegularTime = false;
         }
         
         timeToWait = 1 / fps;
