@@ -1,5 +1,5 @@
 // Stand-in for the NGUI plug-in's NGUITools helpers (AddChild, SetActive) and its Localization
-// (languages and per-key values read from a CSV whose header row is KEY, then one column per language).
+// (the languages read from a CSV whose header row is KEY, then one column per language).
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -26,7 +26,6 @@ public static class Localization
 {
 	static string[] mLanguages;
 	static int mIndex;
-	static Dictionary<string, List<string>> mValues = new Dictionary<string, List<string>>();
 
 	public static string[] knownLanguages { get { return mLanguages; } }
 
@@ -47,19 +46,7 @@ public static class Localization
 		if (rows.Count == 0 || rows[0][0].Trim() != "KEY") return false;
 		mLanguages = rows[0].GetRange(1, rows[0].Count - 1).ToArray();
 		mIndex = 0;
-		mValues.Clear();
-		for (int r = 1; r < rows.Count; r++)
-		{
-			if (rows[r][0].Length > 0) mValues[rows[r][0]] = rows[r].GetRange(1, rows[r].Count - 1);
-		}
 		return true;
-	}
-
-	// The key's value in the current language, or the key itself when there is none.
-	public static string Get(string key)
-	{
-		List<string> values;
-		return mValues.TryGetValue(key, out values) && mIndex < values.Count ? values[mIndex] : key;
 	}
 
 	// Rows of cells; quoted cells may hold commas, line breaks and doubled quotes.

@@ -5,13 +5,14 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	Callback mCallback;
-	MonoBehaviour mTarget;
-	string mMethodName;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 
 	public EventDelegate(Callback call)
 	{

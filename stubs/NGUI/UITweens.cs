@@ -14,8 +14,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 
-	public float tweenFactor { get { return mFactor; } }
-
 	protected static T Get<T>(GameObject go) where T : UITweener
 	{
 		T tween = go.GetComponent<T>();

@@ -24,7 +24,7 @@ public class UISprite : UIWidget
 {
 	public string spriteName;
 	public UIAtlas atlas;
-	float mFillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
 
 	public float fillAmount
 	{
@@ -37,6 +37,7 @@ public class UITexture : UIWidget
 {
 }
 
+[System.Serializable]
 public class UISpriteData
 {
 	public string name;
@@ -90,7 +91,7 @@ public class UIPopupList : MonoBehaviour
 	public static UIPopupList current;
 	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	string mValue;
+	[SerializeField] string mValue;
 
 	public string value
 	{

@@ -107,12 +107,11 @@ namespace PathologicalGames
 	{
 		public float range;
 		public List<Transform> trackedObjects = new List<Transform>();
-		[System.NonSerialized]
 		public List<Transform> targets = new List<Transform>();
 
 		private void Update()
 		{
-			targets = new List<Transform>();
+			targets.Clear();
 			foreach (var tracked in trackedObjects)
 			{
 				if (tracked != null && tracked.gameObject.activeInHierarchy && Vector3.Distance(tracked.position, transform.position) <= range)

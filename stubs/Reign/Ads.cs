@@ -13,13 +13,11 @@ namespace Reign
 
 	public enum AdGravity
 	{
-		Top,
 		Bottom
 	}
 
 	public enum Android_AdMob_AdSize
 	{
-		Banner,
 		SmartBannerLandscape
 	}
 
@@ -62,7 +60,7 @@ namespace Reign
 		{
 			var ad = new Ad { Desc = desc };
 			Ads.Add(ad);
-			Debug.Log("Reign: " + (desc.Visible ? "showing" : "hidden") + " " + desc.Android_AdMob_AdSize + " banner at " + desc.Android_AdMob_AdGravity + (desc.Testing ? " (test ad)" : ""));
+			Debug.Log("Reign: banner " + desc.Android_AdMob_AdSize + " at " + desc.Android_AdMob_AdGravity + (desc.Visible ? " shown" : " hidden") + (desc.Testing ? " (test ad)" : ""));
 			if (createdCallback != null)
 			{
 				createdCallback(true);

@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Flags))
-					if ((f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if ((f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0 || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						yield return f;
 		}
 

@@ -20,14 +20,6 @@ namespace UnityEngine
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual float Radius { get { return -1f; } }
 
-		// True when the point lies inside the collider in x and y.
-		public bool ContainsXY(Vector3 p)
-		{
-			Vector3 d = p - Center;
-			if (Radius >= 0) return d.x * d.x + d.y * d.y <= Radius * Radius;
-			return Mathf.Abs(d.x) <= Extents.x && Mathf.Abs(d.y) <= Extents.y;
-		}
-
 		internal static bool Overlap(Collider a, Collider b)
 		{
 			if (a.Radius >= 0 && b.Radius >= 0) return (a.Center - b.Center).magnitude <= a.Radius + b.Radius;
