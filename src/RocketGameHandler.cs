@@ -157,7 +157,7 @@ public class RocketGameHandler : GameHandler {
 		while (_matchInProgress)
 		{
 			yield return new WaitForSeconds(1);
-			if (GamePaused)
+			if (GamePaused || !_matchInProgress)
 			{
 				continue;
 			}

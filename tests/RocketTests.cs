@@ -56,7 +56,7 @@ public class RocketTests : SceneTest
 		Host.Wait(3);
 		Assert.True(game.MenuPanel.activeSelf && !game.GamePanel.activeSelf);
 		int high = PlayerPrefs.GetInt("hScore");
-		Assert.True(high >= score && high >= 5);
+		Assert.True(high == score && high >= 5);
 		string rank = game.Ranks.Last(r => r.PointRequirement <= high).RankName;
 		string highLabel = "Highest Score: [b]" + high + "[-]";
 		Assert.Equal(highLabel, game.HighestScoreLabel.text);
