@@ -38,22 +38,6 @@ public class CupTests : SceneTest
 		Host.Wait(3f);
 	}
 
-	static string Captured(Action act)
-	{
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			act();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return output.ToString();
-	}
-
 	[Fact]
 	public void BallCupsScoreAndRaiseTheLevelUntilAWrongCupEndsTheMatch()
 	{

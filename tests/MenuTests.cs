@@ -11,15 +11,6 @@ using Xunit;
 // The menu of the rocket scene: its buttons, popups, services and animators, and the rules under them.
 public class MenuTests : SceneTest
 {
-	static bool Until(System.Func<bool> condition, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !condition(); i++)
-		{
-			Host.Frames(1);
-		}
-		return condition();
-	}
-
 	static RocketGameHandler Build()
 	{
 		RocketGameHandler game = RocketScene.Build();

@@ -6,16 +6,6 @@ using Xunit;
 // The rocket scene: a match, the pause, the homing missile, the typed commands, and the rules under them.
 public class RocketTests : SceneTest
 {
-	// Runs frames until the condition holds, for at most that many seconds.
-	static bool Until(System.Func<bool> condition, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !condition(); i++)
-		{
-			Host.Frames(1);
-		}
-		return condition();
-	}
-
 	// The screen point over a world point: the camera shows world y -10..10 on 1280 pixels.
 	static Vector2 ScreenAt(float x, float y)
 	{

@@ -48,22 +48,14 @@ public class UtilsTests : SceneTest
 		Transform root = SceneKit.Begin("Sound");
 		var audio = SceneKit.Make("MasterAudio", root).AddComponent<MasterAudio>();
 		SceneKit.Activate(root);
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try
+		string fading = Captured(() =>
 		{
 			audio.StartCoroutine(SoundUtils.StopPlaylist("Music"));
 			Host.Wait(0.25f);
-			Assert.InRange(MasterAudio.GetPlaylistVolume("Music"), 0.4f, 0.6f);
-			Assert.DoesNotContain("stopped", output.ToString());
-			Host.Wait(0.3f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("MasterAudio: playlist Music stopped", output.ToString());
+		});
+		Assert.InRange(MasterAudio.GetPlaylistVolume("Music"), 0.4f, 0.6f);
+		Assert.DoesNotContain("stopped", fading);
+		Assert.Contains("MasterAudio: playlist Music stopped", Captured(() => Host.Wait(0.3f)));
 		Assert.Equal(1, MasterAudio.GetPlaylistVolume("Music"));
 	}
 

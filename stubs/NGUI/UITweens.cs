@@ -58,10 +58,27 @@ public abstract class UITweener : MonoBehaviour
 	protected abstract void OnUpdate(float f);
 }
 
-public class TweenAlpha : UITweener
+// Begin's part shared by the tweens of a value of type T: reuse the object's tween of that kind and
+// start from the current value.
+public abstract class UITweener<T> : UITweener
 {
-	public float from = 1f;
-	public float to = 1f;
+	public T from;
+	public T to;
+
+	public abstract T value { get; set; }
+
+	protected static TTween Begin<TTween>(GameObject go, float duration, T target) where TTween : UITweener<T>
+	{
+		TTween tween = Get<TTween>(go);
+		tween.from = tween.value;
+		tween.to = target;
+		tween.Play(duration);
+		return tween;
+	}
+}
+
+public class TweenAlpha : UITweener<float>
+{
 	UIPanel mPanel;
 	UIWidget mWidget;
 	float mAlpha = 1f;
@@ -78,7 +95,7 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	public float value
+	public override float value
 	{
 		get
 		{
@@ -101,22 +118,16 @@ public class TweenAlpha : UITweener
 
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
 	{
-		TweenAlpha tween = Get<TweenAlpha>(go);
-		tween.from = tween.value;
-		tween.to = alpha;
-		tween.Play(duration);
-		return tween;
+		return Begin<TweenAlpha>(go, duration, alpha);
 	}
 }
 
-public class TweenColor : UITweener
+public class TweenColor : UITweener<Color>
 {
-	public Color from = Color.white;
-	public Color to = Color.white;
 	UIWidget mWidget;
 	Color mColor = Color.white;
 
-	public Color value
+	public override Color value
 	{
 		get
 		{
@@ -138,20 +149,13 @@ public class TweenColor : UITweener
 
 	public static TweenColor Begin(GameObject go, float duration, Color color)
 	{
-		TweenColor tween = Get<TweenColor>(go);
-		tween.from = tween.value;
-		tween.to = color;
-		tween.Play(duration);
-		return tween;
+		return Begin<TweenColor>(go, duration, color);
 	}
 }
 
-public class TweenPosition : UITweener
+public class TweenPosition : UITweener<Vector3>
 {
-	public Vector3 from;
-	public Vector3 to;
-
-	public Vector3 value
+	public override Vector3 value
 	{
 		get { return transform.localPosition; }
 		set { transform.localPosition = value; }
@@ -164,20 +168,13 @@ public class TweenPosition : UITweener
 
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{
-		TweenPosition tween = Get<TweenPosition>(go);
-		tween.from = tween.value;
-		tween.to = pos;
-		tween.Play(duration);
-		return tween;
+		return Begin<TweenPosition>(go, duration, pos);
 	}
 }
 
-public class TweenScale : UITweener
+public class TweenScale : UITweener<Vector3>
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
-
-	public Vector3 value
+	public override Vector3 value
 	{
 		get { return transform.localScale; }
 		set { transform.localScale = value; }
@@ -190,10 +187,6 @@ public class TweenScale : UITweener
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
-		TweenScale tween = Get<TweenScale>(go);
-		tween.from = tween.value;
-		tween.to = scale;
-		tween.Play(duration);
-		return tween;
+		return Begin<TweenScale>(go, duration, scale);
 	}
 }
