@@ -253,7 +253,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Out.WriteLine("Exception: " + e); }
 	}
@@ -339,9 +338,8 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	public class PropertyAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : PropertyAttribute
+	public sealed class RangeAttribute : Attribute
 	{
 		public readonly float min, max;
 		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
@@ -351,8 +349,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		// Destroys at the end of the frame, with OnDisable and OnDestroy.
 		public static void Destroy(Object obj) { if (obj) Engine.QueueDestroy(obj); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
@@ -58,13 +57,11 @@ namespace UnityEngine
 		internal readonly List<Component> Components = new List<Component>();
 		bool _activeSelf = true;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Components.Add(new Transform { _gameObject = this });
 			Engine.Objects.Add(this);
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform { get { return (Transform)Components[0]; } }
@@ -85,8 +82,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			var c = (Component)Activator.CreateInstance(type);
 			c._gameObject = this;
 			Components.Add(c);
@@ -97,9 +93,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c._destroyed); }
 		public T GetComponent<T>() { return Components.OfType<T>().FirstOrDefault(c => !(c as Object)._destroyed); }
 		public T[] GetComponents<T>() { return Components.OfType<T>().Where(c => !(c as Object)._destroyed).ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var found = new List<T>();
@@ -124,8 +117,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -149,13 +140,9 @@ namespace UnityEngine
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -175,7 +162,6 @@ namespace UnityEngine
 				else Engine.Disable(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -22,7 +22,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 		public Texture mainTexture;
-		public Vector2 mainTextureScale = Vector2.one;
+		public Vector2 mainTextureScale = new Vector2(1, 1);
 		public Vector2 mainTextureOffset;
 
 		public Material(Shader shader) { name = shader.name; }
@@ -55,7 +55,6 @@ namespace UnityEngine
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
 			set { m_Materials = new[] { value }; _instanced = false; }
 		}
-		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); _instanced = false; } }
 		public Material material { get { return materials.FirstOrDefault(); } }
 		public Material[] materials
 		{
@@ -126,7 +125,6 @@ namespace UnityEngine
 		bool _playing;
 		float _emitEnd = float.NegativeInfinity;
 
-		public bool isPlaying { get { return _playing; } }
 		bool Emitting { get { return _playing && m_Emission && loop; } }
 
 		public bool enableEmission
