@@ -229,4 +229,19 @@ public class EffectsTests : SceneTest
 		Near(-3, staged.transform.position.y);
 		Near(1, staged.transform.localScale.y);
 	}
+
+	[Fact]
+	public void WorldPositionCurveStartsFromWhereTheObjectIs()
+	{
+		GameObject mover = SceneKit.Make("Mover", _root, 3, 2);
+		mover.SetActive(false);
+		var curve = mover.AddComponent<FhCurveAnimation>();
+		curve.Duration = 1;
+		curve.CurveList.Add(new FhCurveInfo { AnimationType = FhCurveInfo.CurveType.Position, X = true, ValueScale = 2, AnimationCurve = AnimationCurve.Linear(0, 0, 1, 1) });
+		curve.Bake();
+		mover.SetActive(true);
+		Host.Wait(0.5f);
+		Near(3 - 29f / 60f, mover.transform.position.x);
+		Near(2, mover.transform.position.y);
+	}
 }
