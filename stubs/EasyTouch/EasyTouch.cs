@@ -16,26 +16,14 @@ public class Gesture
 		float nearest = float.MaxValue;
 		foreach (var collider in Object.FindObjectsOfType<Collider>())
 		{
-			if (!collider.enabled || !collider.gameObject.activeInHierarchy)
+			if (!collider.enabled)
 			{
 				continue;
 			}
 			Transform t = collider.transform;
-			Vector3 scale = t.lossyScale;
-			bool hit = false;
-			var sphere = collider as SphereCollider;
-			var box = collider as BoxCollider;
-			if (sphere != null)
-			{
-				Vector2 d = new Vector2(point.x - t.position.x, point.y - t.position.y);
-				hit = d.magnitude <= sphere.radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y));
-			}
-			else if (box != null)
-			{
-				Vector3 center = t.position + Vector3.Scale(box.center, scale);
-				Vector3 half = Vector3.Scale(box.size, scale) * 0.5f;
-				hit = Mathf.Abs(point.x - center.x) <= Mathf.Abs(half.x) && Mathf.Abs(point.y - center.y) <= Mathf.Abs(half.y);
-			}
+			// The screen point at the collider's depth, inside it in x and y.
+			Vector3 atDepth = new Vector3(point.x, point.y, t.position.z);
+			bool hit = collider.ClosestPoint(atDepth) == atDepth;
 			float depth = Vector3.Dot(t.position - cam.transform.position, cam.transform.forward);
 			if (hit && depth < nearest)
 			{

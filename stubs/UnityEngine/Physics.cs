@@ -20,15 +20,21 @@ namespace UnityEngine
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual float Radius { get { return -1f; } }
 
+		// The point of the collider nearest to position: position itself when it lies inside.
+		public Vector3 ClosestPoint(Vector3 position)
+		{
+			Vector3 d = position - Center, e = Extents;
+			if (Radius >= 0) return d.magnitude <= Radius ? position : Center + d.normalized * Radius;
+			return Center + new Vector3(Mathf.Clamp(d.x, -e.x, e.x), Mathf.Clamp(d.y, -e.y, e.y), Mathf.Clamp(d.z, -e.z, e.z));
+		}
+
 		internal static bool Overlap(Collider a, Collider b)
 		{
 			if (a.Radius >= 0 && b.Radius >= 0) return (a.Center - b.Center).magnitude <= a.Radius + b.Radius;
 			if (a.Radius >= 0 || b.Radius >= 0)
 			{
 				Collider s = a.Radius >= 0 ? a : b, box = s == a ? b : a;
-				Vector3 d = s.Center - box.Center, e = box.Extents;
-				Vector3 q = new Vector3(Mathf.Clamp(d.x, -e.x, e.x), Mathf.Clamp(d.y, -e.y, e.y), Mathf.Clamp(d.z, -e.z, e.z));
-				return (d - q).magnitude <= s.Radius;
+				return (s.Center - box.ClosestPoint(s.Center)).magnitude <= s.Radius;
 			}
 			Vector3 dd = a.Center - b.Center;
 			return Mathf.Abs(dd.x) <= a.Extents.x + b.Extents.x && Mathf.Abs(dd.y) <= a.Extents.y + b.Extents.y && Mathf.Abs(dd.z) <= a.Extents.z + b.Extents.z;
