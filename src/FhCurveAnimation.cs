@@ -462,7 +462,10 @@ public class FhCurveAnimation : FhEffect
         }
         else if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MeshColor)
         {
-
+            // Unity serializes no arrays of arrays, so the baked colours are read again here.
+            _meshColors = new Color[_meshFilters.Length][];
+            for (byte a = 0; a < _meshColors.Length; a++)
+                _meshColors[a] = _meshFilters[a].mesh.colors;
         }
         CurveList[i].Initialized = true;
 

@@ -94,9 +94,9 @@ public class FhEffectHandler : MonoBehaviour
     {
         if (!immediate)
         {
-            //If we are in the last animation play all the others in a loop
+            //If we are in the last animation play all of them again from the first
             if (_currentStage >= _effectInfos.Stages.Count - 1)
-                _currentStage = 1;
+                _currentStage = -1;
             StartCoroutine(NextStage());
         }
         else

@@ -33,12 +33,14 @@ public class FhLineUvAnimation : FhUvAnimation
     {
         base.UpdateEffectSpeed(xSpeed, ySpeed);
 
+        if (_lineMaterials == null) return;
         for (int i = 0; i < _lineMaterials.Length; i++)
             _lineMaterials[i].mainTextureOffset = _originalLineScrolling[i] + _scrollingSpeed;
     }
 
     public override void ResetUvs()
     {
+        if (_lineMaterials == null) return;
         for (int i = 0; i < _lineMaterials.Length; i++)
         {
             _lineMaterials[i].mainTextureScale = new Vector2(TilingX, TilingY);

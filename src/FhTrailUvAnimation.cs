@@ -33,12 +33,14 @@ public class FhTrailUvAnimation : FhUvAnimation
     {
         base.UpdateEffectSpeed(xSpeed, ySpeed);
 
+        if (_trailMaterials == null) return;
         for (int i = 0; i < _trailMaterials.Length; i++)
             _trailMaterials[i].mainTextureOffset = _originalTrailScrolling[i] + _scrollingSpeed;
     }
 
     public override void ResetUvs()
     {
+        if (_trailMaterials == null) return;
         for (int i = 0; i < _trailMaterials.Length; i++)
         {
             _trailMaterials[i].mainTextureScale = new Vector2(TilingX, TilingY);

@@ -41,13 +41,14 @@ public class FhUvAnimation : MonoBehaviour
         _scrollingSpeed.x = xSpeed;
         _scrollingSpeed.y = ySpeed;
 
-        if (_renderer != null)
+        if (_materials != null)
             for (int i = 0; i < _materials.Length; i++)
                 _materials[i].mainTextureOffset = _originalScrolling[i] + _scrollingSpeed;
     }
 
     public virtual void ResetUvs()
     {
+        if (_materials == null) return;
         for (int i = 0; i < _materials.Length; i++)
         {
             _materials[i].mainTextureScale = new Vector2(TilingX, TilingY);

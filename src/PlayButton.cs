@@ -25,7 +25,7 @@ public class PlayButton : MonoBehaviour
 	}
 	public void OnTouchUp()
 	{
-		_loadingPercent = _loadingCounter;
+		_loadingPercent += _loadingCounter;
 		_loadingCounter = 0f;
 	}
 	private void OnDisable()

@@ -224,10 +224,34 @@ public class EffectsTests : SceneTest
 		staged.GetComponent<FhScaleAnimation>().Stages[0].CurveList[0].Y = false;
 		staged.GetComponent<FhEffectInfo>().BakeEffects();
 		staged.transform.position = new Vector3(4, -3, 0);
+		staged.transform.eulerAngles = new Vector3(30, 0, 0);
 		staged.SetActive(true);
 		Host.Wait(0.5f);
 		Near(-3, staged.transform.position.y);
+		Near(30, staged.transform.eulerAngles.x, 0.5f);
 		Near(1, staged.transform.localScale.y);
+	}
+
+	// Once the last stage is done, a stop that lets the effect finish plays the stages again from the first.
+	[Fact]
+	public void StopAfterTheLastStageStartsAgainFromTheFirst()
+	{
+		Transform staged = Get<Transform>("Staged");
+		Host.Wait(3.7f);
+		staged.GetComponent<FhEffectInfo>().Stop(false);
+		Host.Wait(0.5f);
+		Near(5, staged.position.x, 0.05f);
+		Near(45, staged.eulerAngles.z, 2);
+	}
+
+	// A copy keeps no arrays of arrays, as Unity serializes none: the mesh colours are read again on waking.
+	[Fact]
+	public void ACopiedEffectTintsItsMesh()
+	{
+		GFXLoop copy = UnityEngine.Object.Instantiate(Get<GFXLoop>("Aura"));
+		copy.Play();
+		Host.Wait(0.5f);
+		Near(1 - 29f / 60f, copy.GetComponentsInChildren<MeshFilter>(false)[0].mesh.colors[0].g);
 	}
 
 	[Fact]

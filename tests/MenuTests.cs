@@ -113,6 +113,8 @@ public class MenuTests : SceneTest
 			Assert.True(game.MenuPanel.activeSelf && game.InterfacePanel.activeSelf);
 			Assert.Equal(1f, game.MenuPanel.GetComponent<UIPanel>().alpha);
 		}
+		Tap("Help");
+		Assert.Equal("0", SlidesShown());
 	}
 
 	[Fact]
@@ -210,6 +212,27 @@ public class MenuTests : SceneTest
 		}
 		Assert.Equal("frame1 frame2 frame3 frame1 frame2 frame3 frame1 frame2 frame3", string.Join(" ", seen));
 		Assert.False(frames.IsPlaying);
+	}
+
+	// A pause and a play within one frame's wait leave a single loop stepping at FPS.
+	[Fact]
+	public void PausingAndPlayingTheSpriteFramesKeepsTheirPace()
+	{
+		Build();
+		UISprite flame = Host.Find("Flame").GetComponent<UISprite>();
+		var frames = flame.GetComponent<UISpriteAnimationEnhanced>();
+		Host.Frames(3);
+		frames.Pause();
+		frames.Play();
+		int steps = 0;
+		string last = flame.spriteName;
+		for (int frame = 0; frame < 60; frame++)
+		{
+			Host.Frames(1);
+			steps += flame.spriteName != last ? 1 : 0;
+			last = flame.spriteName;
+		}
+		Assert.Equal(10, steps);
 	}
 
 	// Prompts at the first count, then at every multiple of the interval, until a Yes stores the vote.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Instantiate: copies what Unity serializes (public and
-// [SerializeField] fields, arrays, lists and [Serializable] classes) through the whole hierarchy,
-// pointing references inside the copied hierarchy at the copies.
+// [SerializeField] fields, arrays, lists and [Serializable] classes, but no arrays of arrays)
+// through the whole hierarchy, pointing references inside the copied hierarchy at the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,6 +81,7 @@ namespace UnityEngine
 			}
 			Type type = v.GetType();
 			var array = v as Array;
+			if (array != null && type.GetElementType().IsArray) return false;
 			if (array != null)
 			{
 				Array a = Array.CreateInstance(type.GetElementType(), array.Length);

@@ -77,8 +77,10 @@ namespace SelleTor.Tutorial
 		private IEnumerator RunFinishTutorial()
 		{
 			TweenAlpha.Begin(TutorialPanel.gameObject, .2f, 0f);
+			TweenAlpha.Begin(Slides[_slideIndex], .2f, 0f);
 			yield return new WaitForSeconds(.2f);
 			TutorialPanel.gameObject.SetActive(false);
+			Slides[_slideIndex].SetActive(false);
 			// Cleared only after the fade, so a restart can't overlap it.
 			_tutorialStarted = false;
 		}

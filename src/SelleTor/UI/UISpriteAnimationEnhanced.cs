@@ -94,6 +94,8 @@ namespace SelleTor.UI{
 			
 			IsPlaying = true;
 			
+			// A Run still waiting on its frame would go on beside the new one.
+			this.StopAllCoroutines();
 			StartCoroutine(Run());
 		}
 		
