@@ -1,4 +1,4 @@
-// The cup scene's jobs: a cup match, the ads and the in-app purchases, and the rules they rest on.
+// The cup scene: a cup match, the ads and the in-app purchases, and the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15-17: the effects toolkit in the fx scene. The repeater's first pass comes at 1 s, then
+// The effects toolkit in the fx scene. The repeater's first pass comes at 1 s, then
 // every 1.5 s (play at 1, stop at 2.5, play at 4).
 public class EffectsTests : SceneTest
 {

@@ -8,7 +8,7 @@ using SelleTor.Utils;
 using UnityEngine;
 using Xunit;
 
-// Job 19: the helpers the jobs rest on.
+// The helpers the scenes rest on.
 public class UtilsTests : SceneTest
 {
 	[Fact]
