@@ -711,13 +711,13 @@ public class FhCurveAnimation : FhEffect
 
                 if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MaterialColor)
                 {
-                    Color pm = Color.Lerp(CurveList[i].FromColor,
+                    Color color = Color.Lerp(CurveList[i].FromColor,
                                                             CurveList[i].ToColor,
                                                             strength);
-                    pm.a *= _fadeStrength;
+                    color.a *= _fadeStrength;
                     for (byte a = 0; a < _materials.Count; a++)
                     {
-                        _materials[a].SetColor(_colorProperties[a], pm);
+                        _materials[a].SetColor(_colorProperties[a], color);
                     }
                 }
                 else
@@ -736,14 +736,14 @@ public class FhCurveAnimation : FhEffect
             }
             else if (CurveList[i].AnimationType == FhCurveInfo.CurveType.MeshColor)
             {
-                var cl = Color.Lerp(CurveList[i].FromColor,
+                var color = Color.Lerp(CurveList[i].FromColor,
                                                         CurveList[i].ToColor,
                                                         strength);
                 for (int a = 0; a < _meshColors.Length; a++)
                 {
                     for (int b = 0; b < _meshColors[a].Length; b++)
                     {
-                        _meshColors[a][b] = cl;
+                        _meshColors[a][b] = color;
                     }
                 }
                 for (int a = 0; a < _meshFilters.Length; a++)

@@ -64,12 +64,12 @@ public class GFXHandler : MonoBehaviour
                     _childParticles[i].gameObject.SetActive(false);
     }
 
-    private IEnumerator ActivateEffect(FhEffect eventHandler)
+    private IEnumerator ActivateEffect(FhEffect effect)
     {
-        yield return new WaitForSeconds(GFXUtil.ConvertAnimationToRegularTime(eventHandler.StartDelay));
+        yield return new WaitForSeconds(GFXUtil.ConvertAnimationToRegularTime(effect.StartDelay));
 
         _activatedEffects++;
-        eventHandler.gameObject.SetActive(true);
+        effect.gameObject.SetActive(true);
     }
 
     protected void OnDeath()

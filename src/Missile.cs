@@ -17,12 +17,12 @@ public class Missile : MonoBehaviour
 	public GFXHandler ExplosionParticles;
 
 	protected Vector3 _movementDirection;
-	protected Rigidbody _ridigbody;
+	protected Rigidbody _rigidbody;
 	protected bool _destroyed;
 
 	protected virtual void Awake()
 	{
-		_ridigbody = GetComponent<Rigidbody>();
+		_rigidbody = GetComponent<Rigidbody>();
 	}
 	protected virtual void OnTriggerEnter(Collider other)
 	{
@@ -79,7 +79,7 @@ public class Missile : MonoBehaviour
 		}
 		// The speed multiplier is read at each call; a missile that isn't steered keeps the
 		// multiplier it had at spawn.
-		_ridigbody.velocity = _movementDirection * MovementSpeed * RocketGameHandler.Instance.CurrentDifficulty.MissileSpeedMultiplier;
+		_rigidbody.velocity = _movementDirection * MovementSpeed * RocketGameHandler.Instance.CurrentDifficulty.MissileSpeedMultiplier;
 		ModelHolder.forward = _movementDirection;
 	}
 
@@ -94,7 +94,7 @@ public class Missile : MonoBehaviour
 	protected virtual void DestroyMissile()
 	{
 		_destroyed = true;
-		_ridigbody.velocity = Vector3.zero;
+		_rigidbody.velocity = Vector3.zero;
 		ConstantParticles.Stop(true);
 		Model.SetActive(false);
 		ExplosionParticles.Play();

@@ -6,7 +6,7 @@ public class NcDetachObject : NcEffectBehaviour
 	
 	public static NcDetachObject Create( GameObject parentObj, GameObject linkObject )
 	{
-		NcDetachObject scp = parentObj.AddComponent<NcDetachObject>() as NcDetachObject;
+		NcDetachObject scp = parentObj.AddComponent<NcDetachObject>();
 		scp.m_LinkGameObject = linkObject;
 		return scp;
 	}

@@ -9,7 +9,6 @@ public class PopupController : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		UIButton button = exitButton.GetComponent<UIButton>();
 		UIEventListener exitListener = exitButton.GetComponent<UIEventListener>();
 		if (exitListener == null) exitListener = exitButton.gameObject.AddComponent<UIEventListener>();
 		// Assignment replaces any click handler already on the listener.

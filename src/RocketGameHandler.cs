@@ -244,11 +244,11 @@ public class RocketGameHandler : GameHandler {
 		}
 		else
 		{
-			StartCoroutine(RunDamangePlayer());
+			StartCoroutine(RunDamagePlayer());
 		}
 	}
 
-	private IEnumerator RunDamangePlayer()
+	private IEnumerator RunDamagePlayer()
 	{
 		// Copied so the icon hidden after 0.2s is the one for this hit even if another lands
 		// meanwhile; with 3 icons the first hit hides icon 2.
